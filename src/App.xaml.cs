@@ -1,0 +1,6 @@
+namespace SlideshowExtended
+{
+    public partial class App
+    {
+    }
+}
