@@ -46,7 +46,7 @@ namespace SlideshowExtended.Windows
             }
             else
             {
-                Left = Screen.WorkingArea.Left + Screen.WorkingArea.Left / 2 - Width / 2;
+                Left = Screen.WorkingArea.Left + Screen.WorkingArea.Width / 2 - Width / 2;
             }
         }
     }

@@ -34,6 +34,7 @@ namespace SlideshowExtended.Windows
         private BackgroundWorker Worker { get; set; }
         private ScreenType Type { get; set; }
         private string CurrentDirectory { get; set; }
+        private bool IncludeSubFolders { get; set; }
         private int CurrentProgress { get; set; }
 
         private void SetupBackgroundWorker()
@@ -137,8 +138,8 @@ namespace SlideshowExtended.Windows
                 double division = imagesCount/numberOfDisplays;
 
                 splitImageCount = (division%1 == 0)
-                    ? Convert.ToInt32(division + 0.5)
-                    : Convert.ToInt32(division);
+                    ? Convert.ToInt32(division)
+                    : Convert.ToInt32(division + 0.5);
             }
 
             var startNumber = 0;
@@ -275,7 +276,8 @@ namespace SlideshowExtended.Windows
 
             ProcessFiles(System.IO.Directory.GetFiles(CurrentDirectory));
 
-            AddFilesFromDirectories(CurrentDirectory);
+            if (IncludeSubFolders)
+                AddFilesFromDirectories(CurrentDirectory);
         }
 
         private bool DirectoryHasImages()
@@ -302,6 +304,7 @@ namespace SlideshowExtended.Windows
             Type = ScreenType.All;
             WaitingGrid.Visibility = Visibility.Visible;
             CurrentDirectory = ComboLocations.Text;
+            IncludeSubFolders = CheckSubFolders.IsChecked == true;
             CurrentProgress = 1;
             Worker.RunWorkerAsync();
         }
@@ -314,6 +317,7 @@ namespace SlideshowExtended.Windows
             Type = ScreenType.Single;
             WaitingGrid.Visibility = Visibility.Visible;
             CurrentDirectory = ComboLocations.Text;
+            IncludeSubFolders = CheckSubFolders.IsChecked == true;
             CurrentProgress = 1;
             Worker.RunWorkerAsync();
         }

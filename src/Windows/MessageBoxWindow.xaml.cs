@@ -30,4 +30,13 @@ namespace SlideshowExtended.Windows
             ImageArea.Source = new BitmapImage(uri);
         }
     }
+
+    /// <summary>
+    /// Selects the kind of message shown by MessageBoxWindow.
+    /// </summary>
+    public enum MessageType
+    {
+        Error,
+        Warning
+    }
 }
