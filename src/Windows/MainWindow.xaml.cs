@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -54,6 +55,13 @@ namespace SlideshowExtended.Windows
         {
             WaitingGrid.Visibility = Visibility.Hidden;
 
+            if (e.Error != null)
+            {
+                var errorWindow = new MessageBoxWindow(e.Error.Message, MessageType.Error) { Owner = this };
+                errorWindow.ShowDialog();
+                return;
+            }
+
             if (!DirectoryHasImages())
                 return;
 
@@ -80,8 +88,9 @@ namespace SlideshowExtended.Windows
 
                     // A single-screen show still goes through Array so CreateSlideshowWindow can
                     // index it the same way as the all-screens path.
+                    var rand = new Random();
                     Array = new List<Image>[1];
-                    Array[0] = AllImages;
+                    Array[0] = CheckShuffle.IsChecked == true ? AllImages.OrderBy(image => rand.Next()).ToList() : AllImages;
 
                     var slideshowWindow = CreateSlideshowWindow(displayChoice, 0);
                     slideshowWindow.Show();
@@ -324,8 +333,7 @@ namespace SlideshowExtended.Windows
 
         private SlideshowWindow CreateSlideshowWindow(Screen screen, int index)
         {
-            // The interval text has already been checked to be digits only, but an empty field or
-            // one too large for an int still makes Convert.ToInt32 throw.
+            // The interval text has already been checked to be a whole number of seconds above 0.
             var slideshowWindow =
                 new SlideshowWindow(Convert.ToInt32(SetInterval.Text),
                     Array[index],
@@ -340,21 +348,18 @@ namespace SlideshowExtended.Windows
         private bool IntervalContainsNonNumericCharacters()
         {
             var interval = SetInterval.Text;
-            foreach (var c in interval)
-            {
-                // char.IsNumber also accepts non-ASCII numerals, which the typing filter blocks
-                // but pasted text can contain.
-                if (char.IsNumber(c)) continue;
-                var window = new MessageBoxWindow(
-                    "You have entered non-numeric characters into the interval field, please clear these to continue",
-                    MessageType.Error)
-                { Owner = this };
-                window.ShowDialog();
+            // NumberStyles.None takes ASCII digits alone, so an empty field, pasted non-ASCII
+            // numerals, 0 and a number too large for an int are all stopped here.
+            if (int.TryParse(interval, NumberStyles.None, CultureInfo.InvariantCulture, out var seconds) && seconds > 0)
+                return false;
 
-                return true;
-            }
+            var window = new MessageBoxWindow(
+                "The interval must be a whole number of seconds above 0, please correct it to continue",
+                MessageType.Error)
+            { Owner = this };
+            window.ShowDialog();
 
-            return false;
+            return true;
         }
 
         private void SetInterval_PreviewTextInput(object sender, TextCompositionEventArgs e)

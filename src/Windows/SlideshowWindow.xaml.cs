@@ -88,6 +88,9 @@ namespace SlideshowExtended.Windows
                     {
                         image.HasPlayed = false;
                     }
+                    // The first image is shown on this same tick, so the last one isn't held for
+                    // an extra interval.
+                    if (Images.Count > 0) ChangeImage();
                     return;
                 case -1:
                     // Stops the timer, hides the image and shows the end-of-slideshow text.
@@ -144,7 +147,7 @@ namespace SlideshowExtended.Windows
             BitmapImage bitmapImage = new BitmapImage();
             // The stream is kept in a field because CacheOption None means the bitmap keeps
             // reading from it after EndInit.
-            _mediaStream = new FileStream(path, FileMode.Open);
+            _mediaStream = new FileStream(path, FileMode.Open, FileAccess.Read);
 
             bitmapImage.BeginInit();
             bitmapImage.CacheOption = BitmapCacheOption.None;
