@@ -31,7 +31,7 @@ namespace SlideshowExtended.Windows
         }
 
         private List<Image> AllImages { get; set; }
-        private List<Image>[] Array { get; set; }
+        private List<Image>[] ImagesPerScreen { get; set; }
         private BackgroundWorker Worker { get; set; }
         private ScreenType Type { get; set; }
         private string CurrentDirectory { get; set; }
@@ -86,11 +86,11 @@ namespace SlideshowExtended.Windows
                     // null and that null is passed on to the slideshow window.
                     var displayChoice = Screen.AllScreens.FirstOrDefault(x => x.DeviceName == window.DisplayChoice);
 
-                    // A single-screen show still goes through Array so CreateSlideshowWindow can
-                    // index it the same way as the all-screens path.
+                    // A single-screen show still goes through ImagesPerScreen so CreateSlideshowWindow
+                    // can index it the same way as the all-screens path.
                     var rand = new Random();
-                    Array = new List<Image>[1];
-                    Array[0] = CheckShuffle.IsChecked == true ? AllImages.OrderBy(image => rand.Next()).ToList() : AllImages;
+                    ImagesPerScreen = new List<Image>[1];
+                    ImagesPerScreen[0] = CheckShuffle.IsChecked == true ? AllImages.OrderBy(image => rand.Next()).ToList() : AllImages;
 
                     var slideshowWindow = CreateSlideshowWindow(displayChoice, 0);
                     slideshowWindow.Show();
@@ -153,7 +153,7 @@ namespace SlideshowExtended.Windows
 
             var startNumber = 0;
             var endNumber = 0;
-            var array = new List<Image>[numberOfDisplays];
+            var imagesPerScreen = new List<Image>[numberOfDisplays];
             for (var x = 0; x < numberOfDisplays; x++)
             {
                 switch (x)
@@ -191,15 +191,15 @@ namespace SlideshowExtended.Windows
                 else
                     imageList = imageList.OrderBy(image => image.Number).ToList();
 
-                array[x] = imageList;
+                imagesPerScreen[x] = imageList;
             }
 
-            Array = array;
+            ImagesPerScreen = imagesPerScreen;
         }
 
         private void BrowseFolder_Click(object sender, RoutedEventArgs e)
         {
-            var x = new CommonOpenFileDialog
+            var dialog = new CommonOpenFileDialog
             {
                 EnsurePathExists = true,
                 EnsureFileExists = false,
@@ -208,8 +208,8 @@ namespace SlideshowExtended.Windows
                 Title = "Please select a folder"
             };
 
-            if (x.ShowDialog() == CommonFileDialogResult.Ok)
-                ComboLocations.Text = x.FileName;
+            if (dialog.ShowDialog() == CommonFileDialogResult.Ok)
+                ComboLocations.Text = dialog.FileName;
         }
 
         /// <summary>
@@ -336,7 +336,7 @@ namespace SlideshowExtended.Windows
             // The interval text has already been checked to be a whole number of seconds above 0.
             var slideshowWindow =
                 new SlideshowWindow(Convert.ToInt32(SetInterval.Text),
-                    Array[index],
+                    ImagesPerScreen[index],
                     (CheckHideExitButton.IsChecked.HasValue && CheckHideExitButton.IsChecked.Value),
                     (CheckLoopImages.IsChecked.HasValue && CheckLoopImages.IsChecked.Value),
                     (CheckMaximizeImages.IsChecked.HasValue && CheckMaximizeImages.IsChecked.Value),
