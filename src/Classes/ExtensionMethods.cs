@@ -13,7 +13,7 @@ namespace SlideshowExtended.Classes
         public static bool DirectoryExists(this string path, Window owner = null)
         {
             if (owner == null)
-                owner = (MainWindow)Application.Current.MainWindow;
+                owner = Application.Current.MainWindow;
 
             if (Directory.Exists(path))
                 return true;

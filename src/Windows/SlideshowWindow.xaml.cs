@@ -55,13 +55,11 @@ namespace SlideshowExtended.Windows
 
             ControlsBorder.Visibility = HideControls ? Visibility.Collapsed : Visibility.Visible;
 
-            Double interval = TimeSpan.FromSeconds(IntervalSeconds).TotalMilliseconds;
-
             // System.Timers.Timer raises Elapsed on a thread-pool thread, which is why ChangeImage
             // wraps all UI work in Dispatcher.Invoke.
             Timer = new Timer
             {
-                Interval = interval
+                Interval = TimeSpan.FromSeconds(IntervalSeconds).TotalMilliseconds
             };
 
             Timer.Elapsed += Timer_Tick;
