@@ -306,9 +306,9 @@ namespace SlideshowExtended.Windows
         private void StartAllScreens_Click(object sender, RoutedEventArgs e)
         {
             // Both checks show their own message box and stop here, so the worker only starts with
-            // an existing folder and a digit-only interval.
+            // an existing folder and a valid interval.
             if (!ComboLocations.Text.DirectoryExists()) return;
-            if (IntervalContainsNonNumericCharacters()) return;
+            if (IntervalIsInvalid()) return;
 
             Type = ScreenType.All;
             WaitingGrid.Visibility = Visibility.Visible;
@@ -321,7 +321,7 @@ namespace SlideshowExtended.Windows
         private void StartSpecificScreen_Click(object sender, RoutedEventArgs e)
         {
             if (!ComboLocations.Text.DirectoryExists()) return;
-            if (IntervalContainsNonNumericCharacters()) return;
+            if (IntervalIsInvalid()) return;
 
             Type = ScreenType.Single;
             WaitingGrid.Visibility = Visibility.Visible;
@@ -345,7 +345,7 @@ namespace SlideshowExtended.Windows
             return slideshowWindow;
         }
 
-        private bool IntervalContainsNonNumericCharacters()
+        private bool IntervalIsInvalid()
         {
             var interval = SetInterval.Text;
             // NumberStyles.None takes ASCII digits alone, so an empty field, pasted non-ASCII
